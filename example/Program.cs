@@ -1,5 +1,4 @@
-// The start: loads the first scene, then turns each typed line into what the keyboard, the mouse and the
-// physics would give the scripts, runs the frames and prints the active scene and its texts.
+// The start: turns typed lines into what the keyboard, the mouse and the physics would give the scripts.
 using System;
 using System.Globalization;
 using TMPro;

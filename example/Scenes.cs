@@ -1,5 +1,5 @@
-// Builds each scene's objects with the values the editor would have set, as Unity does from the scene files.
-// Art is blank: empty textures, materials and clips. An object with one of the game's scripts is named after it.
+// Builds each scene's objects with the values the editor would have set. Art is blank.
+// An object with one of the game's scripts is named after it.
 using System.Reflection;
 using TMPro;
 using UnityEngine;
@@ -22,8 +22,8 @@ public static class Scenes
                 tutorial.playerMesh.material = tutorial.pjMaterials[0];
                 tutorial.pjPanels = new[]
                 {
-                    Text("panelP1", "Player one: axis Horizontal to run, W to jump, S to drop, E to repair").gameObject,
-                    Text("panelP2", "Player two: axis Horizontal2 to run, UpArrow to jump, DownArrow to drop, RightShift to repair").gameObject,
+                    Text("panelP1", "Player one: axis Horizontal runs, W jumps, S drops, E repairs").gameObject,
+                    Text("panelP2", "Player two: axis Horizontal2 runs, UpArrow jumps, DownArrow drops, RightShift repairs").gameObject,
                 };
                 tutorial.pjPanels[1].SetActive(false);
                 break;
@@ -89,7 +89,7 @@ public static class Scenes
         player.AddComponent<CharacterController>();
         player.AddComponent<Animator>().SetLayerWeight(1, 1);
         var audio = player.AddComponent<AudioSource>();
-        // before PlayerController, which reads in its Update whether the player is repairing
+        // before PlayerController, which reads it
         Set(player.AddComponent<Reparator>(), ("playerColor", color), ("repairButton", repair));
         Set(player.AddComponent<InteractableTimeHandler>(), ("pickUpAud", audio), ("pickupSound", Clip("pickup")));
         return Set(player.AddComponent<PlayerController>(), ("horizontalAxis", axis), ("jumpButton", jump), ("downButton", down),
