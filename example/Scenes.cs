@@ -40,7 +40,7 @@ public static class Scenes
 
     static void BuildMatch()
     {
-        var camera = Make("BasicCamera", 0, 10);
+        var camera = Make("BasicCamera");
         camera.transform.position = new Vector3(0, 10, -20);
         camera.AddComponent<Camera>();
         Set(camera.AddComponent<BasicCamera>(), ("speed", 5f));
