@@ -49,7 +49,7 @@ public abstract class GameTest
         Engine.RunFrame();
     }
 
-    // what the physics sends on a contact, the power-up's side first
+    // what the physics sends on a contact
     protected static void Contact(GameObject first, GameObject second)
     {
         first.SendMessage("OnTriggerEnter", second.GetComponent<Collider>());
@@ -245,6 +245,8 @@ public class PowerUpTests : GameTest
         Load("Main");
         var player = Get<PlayerController>("P1");
         var boost = Drop("VelocityBoost");
+        Contact(boost, Find("Wall"));
+        Assert.True(boost.GetComponent<SpriteRenderer>().enabled);
         Contact(boost, Find("P1"));
         Assert.Equal((8, false), (player.Speed, boost.GetComponent<SpriteRenderer>().enabled));
         Wait(5.1f);
@@ -253,14 +255,19 @@ public class PowerUpTests : GameTest
         Assert.Equal(8, player.Speed);
     }
 
-    [Fact]
-    public void ColorChangeSwapsThePlayersColoursAndHides()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void ColorChangeSwapsThePlayersColoursAndHides(bool playerFirst)
     {
         Load("Main");
         Repair("P1", KeyCode.E, "Wall");
         Repair("P2", KeyCode.RightShift, "Crack");
         var change = Drop("ColorChange");
-        Contact(change, Find("P1"));
+        if (playerFirst)
+            Contact(Find("P1"), change);
+        else
+            Contact(change, Find("P1"));
         Assert.Equal((Get<Reparator>("P2").playerColor, Get<Reparator>("P1").playerColor, false),
             (Get<Reparable>("Wall")._color, Get<Reparable>("Crack")._color, change.GetComponent<SpriteRenderer>().enabled));
     }

@@ -18,6 +18,7 @@ public class ColorChange : PowerUp
     {
         GameManager.instance.ChangeColors();
 
+        interactableTime = player.GetComponent<InteractableTimeHandler>();
         interactableTime.IsUsingInteractable = false;
         powerUpCollider.enabled = false;
         renderer.enabled = false;

@@ -39,9 +39,9 @@ public class VelocityBoost : PowerUp
         {
             playerController = other.GetComponent<PlayerController>();
             interactableTime = other.GetComponent<InteractableTimeHandler>();
-        }
 
-        powerUpCollider.enabled = false;
-        renderer.enabled = false;
+            powerUpCollider.enabled = false;
+            renderer.enabled = false;
+        }
     }
 }
