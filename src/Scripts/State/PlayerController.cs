@@ -53,7 +53,7 @@ public class PlayerController : MonoBehaviour
     {
         UpdateMovement();
         Move();
-        UpdateAimations();
+        UpdateAnimations();
     }
 
     void UpdateMovement()
@@ -133,7 +133,7 @@ public class PlayerController : MonoBehaviour
         Speed = baseSpeed;
     }
 
-    void UpdateAimations()
+    void UpdateAnimations()
     {
         anim.SetFloat("xSpeed", Input.GetAxisRaw(horizontalAxis));
         anim.SetBool("grounded", controller.isGrounded);
