@@ -5,6 +5,7 @@ namespace UnityEngine;
 
 public record struct Vector3(float x, float y, float z)
 {
+    public static Vector3 zero => new Vector3(0, 0, 0);
     public static Vector3 up => new Vector3(0, 1, 0);
     public static Vector3 down => new Vector3(0, -1, 0);
     public static Vector3 right => new Vector3(1, 0, 0);

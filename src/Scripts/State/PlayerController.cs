@@ -79,7 +79,7 @@ public class PlayerController : MonoBehaviour
 
         if (rep.repairing)
         {
-            transform.eulerAngles = Vector3.up * 0;
+            transform.eulerAngles = Vector3.zero;
         } else {
             if (Input.GetAxisRaw(horizontalAxis) != 0)
                 transform.eulerAngles = Vector3.up * Mathf.Atan2(velocity.x, 0) * Mathf.Rad2Deg;
